@@ -184,9 +184,13 @@ public class GameplayManager : MonoBehaviour {
 	}	
 
 	/// <summary>
-	/// Adds the health.
+	/// Gives one life back and shows its heart again, never above maxLife.
 	/// </summary>
 	public void addHealth() {
+		if(life < maxLife) {
+			healthHearts[life].SetActive(true);
+			life++;
+		}
 	}
 
 	/// <summary>
