@@ -175,24 +175,13 @@ namespace UnityEngine {
 
 	public struct Color {
 		public float r, g, b, a;
-
-		public Color(float r, float g, float b, float a) {
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
 	}
 
+	/// <summary>
+	/// Nothing reads a rectangle: there are no pixels.
+	/// </summary>
 	public struct Rect {
-		public float x, y, width, height;
-
-		public Rect(float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
-		}
+		public Rect(float x, float y, float width, float height) {}
 	}
 
 	public static class Random {
@@ -281,7 +270,7 @@ namespace UnityEngine {
 
 	public class SpriteRenderer : Component {
 		public Sprite sprite;
-		public Color color = new Color(1, 1, 1, 1);
+		public Color color = new Color { r = 1, g = 1, b = 1, a = 1 };
 	}
 
 	public class BoxCollider2D : Component {
