@@ -173,8 +173,11 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>
+	/// Only the alpha: nothing is drawn.
+	/// </summary>
 	public struct Color {
-		public float r, g, b, a;
+		public float a;
 	}
 
 	/// <summary>
@@ -270,7 +273,7 @@ namespace UnityEngine {
 
 	public class SpriteRenderer : Component {
 		public Sprite sprite;
-		public Color color = new Color { r = 1, g = 1, b = 1, a = 1 };
+		public Color color = new Color { a = 1 };
 	}
 
 	public class BoxCollider2D : Component {
