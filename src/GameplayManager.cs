@@ -11,7 +11,7 @@ public class GameplayManager : MonoBehaviour {
 	public static GameplayManager instance;
 	public static float xDistToCenter = 7;
 	public static float msgSpeed = 1f;
-	public static float msgGneratGap = 2f;
+	public static float msgGenerateGap = 2f;
 	
 	public GameObject[] healthHearts;
 	public static int life=3;
@@ -41,7 +41,7 @@ public class GameplayManager : MonoBehaviour {
 		GameManager.rosesCollected=0;
 		GameManager.teddysCollected=0;
 		msgSpeed=1f;
-		msgGneratGap=2f;
+		msgGenerateGap=2f;
 		life=3;	
 		maxLife=3;
 		//add all data in array
@@ -92,12 +92,12 @@ public class GameplayManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Generates the message after every msgGneratGap time.
+	/// Generates the message after every msgGenerateGap time.
 	/// </summary>
 	IEnumerator generateMsg () {
 		while(true) {
 			// The loop never ends. Before start or after game over it only skips spawning.
-			// msgGneratGap is read again on every pass, so speed changes apply from the next wait.
+			// msgGenerateGap is read again on every pass, so speed changes apply from the next wait.
 			if(GameManager.isGameStart && !GameManager.isGameOver) {
 				//msg from boy or girl randomly
 				bool isFromBoy=Random.Range(1, 11) < 5 ? true : false;
@@ -135,7 +135,7 @@ public class GameplayManager : MonoBehaviour {
 				LeanTween.moveLocalY(msg, cables[currentCableIndex].transform.position.y, 0.5f).setDelay(0.2f).setEase(LeanTweenType.easeOutBack);
 			}
 			//wait
-			yield return new WaitForSeconds(msgGneratGap);
+			yield return new WaitForSeconds(msgGenerateGap);
 		}
 	}
 
@@ -201,16 +201,16 @@ public class GameplayManager : MonoBehaviour {
 		// 20 sets speed 2 and gap 1.5, which hold until 40. A score that jumps past a value misses
 		// that step.
 		if(GameManager.score == 80) {
-			msgGneratGap = 0.5f;
+			msgGenerateGap = 0.5f;
 		}
 		
 		if(GameManager.score == 70) {
-			msgGneratGap = 0.6f;
+			msgGenerateGap = 0.6f;
 			msgSpeed = 3.8f;
 		}
 		
 		if(GameManager.score == 60) {
-			msgGneratGap = 0.8f;
+			msgGenerateGap = 0.8f;
 		}
 		
 		if(GameManager.score == 50) {
@@ -219,12 +219,12 @@ public class GameplayManager : MonoBehaviour {
 		
 		if(GameManager.score == 40) {
 			msgSpeed = 3f;
-			msgGneratGap = 1f;
+			msgGenerateGap = 1f;
 		}
 	
 		if(GameManager.score == 20) {
 			msgSpeed = 2f;
-			msgGneratGap = 1.5f;
+			msgGenerateGap = 1.5f;
 		}
 		
 		if(GameManager.score == 10) {

@@ -159,7 +159,7 @@ public class GameTests {
 		GameManager.score = score;
 		manager.updateSpeed();
 		Assert.Equal(speed, GameplayManager.msgSpeed);
-		Assert.Equal(gap, GameplayManager.msgGneratGap);
+		Assert.Equal(gap, GameplayManager.msgGenerateGap);
 	}
 
 	[Fact]
