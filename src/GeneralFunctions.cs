@@ -35,17 +35,17 @@ public class GeneralFunctions : MonoBehaviour {
 		//start ads
 		if(Application.loadedLevelName.Equals("HomeScene")) {
 			// The first ad shows after 5 seconds, then one every 10 seconds.
-			StartCoroutine(showAddAfterTime(5));
+			StartCoroutine(showAdAfterTime(5));
 		}
 	}
 
-	IEnumerator showAddAfterTime (float time) {
+	IEnumerator showAdAfterTime (float time) {
 		yield return new WaitForSeconds(time);
 			// Each run starts the next one. The chain stops once HomeScene is left, and loading a
 			// scene also destroys this object and its coroutines.
 			if(Application.loadedLevelName.Equals("HomeScene")) {
 				showFullscreenAd();
-			StartCoroutine(showAddAfterTime(10));
+			StartCoroutine(showAdAfterTime(10));
 		}
 	}
 

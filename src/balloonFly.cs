@@ -30,8 +30,8 @@ public class balloonFly : MonoBehaviour {
 
 		// Reset before changing from/to so the restarted tween begins at the new start point.
 		tween.ResetToBeginning ();
-		float randSIze = Random.Range (0.5f, 1f);
-		transform.localScale = new Vector3 (randSIze, randSIze, randSIze);
+		float randSize = Random.Range (0.5f, 1f);
+		transform.localScale = new Vector3 (randSize, randSize, randSize);
 		float randX = Random.Range (minX, maxX);
 		tween.from.Set (randX, startY, 0f);
 		tween.to.Set (randX, endY, 0f);
