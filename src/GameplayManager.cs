@@ -100,7 +100,7 @@ public class GameplayManager : MonoBehaviour {
 			// msgGenerateGap is read again on every pass, so speed changes apply from the next wait.
 			if(GameManager.isGameStart && !GameManager.isGameOver) {
 				//msg from boy or girl randomly
-				bool isFromBoy=Random.Range(1, 11) < 5 ? true : false;
+				bool isFromBoy=Random.Range(1, 11) < 5;
 				
 				//random index to fetch from boys or girls array
 				int index = Random.Range(0, boys.Length);

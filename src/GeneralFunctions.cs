@@ -71,7 +71,7 @@ public class GeneralFunctions : MonoBehaviour {
 		if(GameManager.isAdsOn()) {
 			// Integer range 0..9, and only 6..9 pass: a 40% chance.
 			if(adObj != null && Random.Range(0,10) > 5) {
-				GameObject obj = Instantiate(adObj);
+				Instantiate(adObj);
 			}
 		}
 	}
@@ -82,7 +82,7 @@ public class GeneralFunctions : MonoBehaviour {
 	public void showFullscreenAd () {
 		if(GameManager.isAdsOn()) {
 			// adObj must be assigned; Instantiate of null throws.
-			GameObject obj = Instantiate(adObj);
+			Instantiate(adObj);
 		}
 	}
 

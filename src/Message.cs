@@ -51,7 +51,7 @@ public class Message : MonoBehaviour {
 		msgTypeIndex = Random.Range (0, 4);
 		// Sprite names are "colour_type", e.g. colour 2, type 3 loads "2_3" from Resources.
 		string cloneSpriteName = this.colorIndex + "_" + msgTypeIndex;
-		GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load <Sprite>(cloneSpriteName);
+		GetComponent<SpriteRenderer>().sprite = Resources.Load <Sprite>(cloneSpriteName);
 	}
 
 	// Update is called once per frame
@@ -268,7 +268,7 @@ public class Message : MonoBehaviour {
 	private void playParticleEffect(){
 		// heartParticles must hold at least one entry per colour index; the effect is removed
 		// after two seconds.
-		GameObject newMessageEffect = Instantiate(heartParticles[colorIndex], gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+		GameObject newMessageEffect = Instantiate(heartParticles[colorIndex], gameObject.transform.position, gameObject.transform.rotation);
 		Destroy (newMessageEffect, 2f);
 	}
 

@@ -17,14 +17,11 @@ public class balloonFly : MonoBehaviour {
 
 	public void startNewTween(){
 		
-		Quaternion rotTowards;
 		// Range(0,10) gives 0..9, so values 6..9 flip the balloon, a 40% chance.
 		if (Random.Range (0, 10) > 5) {
-			rotTowards = Quaternion.Euler (new Vector3 (0f, 180f, 0f));
-			transform.rotation = rotTowards;
+			transform.rotation = Quaternion.Euler (new Vector3 (0f, 180f, 0f));
 		} else {
-			rotTowards = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
-			transform.rotation = rotTowards;
+			transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
 		}
 
 
