@@ -124,9 +124,9 @@ public class GeneralFunctions : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Determines whether this instance is NGUI clicked the specified direction
+	/// Tells whether a click landed on the NGUI interface.
 	/// </summary>
-	/// <returns>The N GU iclicked.</returns>
+	/// <returns>Always false.</returns>
 	public bool isNGUIClicked () {
 		return false;
 	}
