@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start. It does the engine's part: registers the prefabs and blank art, builds HomeScene and
-/// GameScene in code as the Unity scenes hold them, loads HomeScene, then reads the commands of
-/// ../shared/JOBS.md, one a line, stepping frames until its input ends.
+/// GameScene in code as the Unity scenes hold them, loads HomeScene, then reads the commands that the
+/// README lists, one a line, stepping frames until its input ends.
 /// </summary>
 public static class Program {
 
